@@ -246,6 +246,14 @@ public sealed class MenuController : MonoBehaviour {
     // Offset grows with Time.time along (-1, 1), so the wallpaper scrolls diagonally at a constant
     // rate.
     wallpaperMat.mainTextureOffset = WallpaperAngleAffector * Time.time * wallpaperScrollSpeed;
+
+    // A back press from any human player, Escape or Backspace goes to the current panel once, when
+    // it begins.
+    var backDown = Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Backspace)
+        || Enumerable.Range(0, PersistentData.Sing.HumanPlayers.Count).Any(i => InputManager.MenuBackButton((uint)i));
+    if (backDown && !backWasDownLastFrame && currentMenuInstance)
+      currentMenuInstance.Back();
+    backWasDownLastFrame = backDown;
   }
 
   private void OnDestroy()

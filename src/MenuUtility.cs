@@ -315,7 +315,7 @@ public static class MenuUtility
         if (data.players[i].playerVehicles[data.VehicleMode] != opt.vehicle || opt.locked)
           continue;
         var mInput = (MultiInputController)UnityEngine.Object.FindObjectOfType(typeof(MultiInputController));
-        mInput.SetSelection(i);
+        mInput.SetSelection(i, opt.GetComponent<MultiInputButton>());
       }
     }
     if (existingInstances.Any())
@@ -348,7 +348,7 @@ public static class MenuUtility
           if (data.players[j].playerVehicles[data.VehicleMode] != opt.vehicle || opt.locked)
             continue;
           var mInput = (MultiInputController)UnityEngine.Object.FindObjectOfType(typeof(MultiInputController));
-          mInput.SetSelection(j);
+          mInput.SetSelection(j, bKeys);
         }
         ArrangeOption(row, i, opt.gameObject);
       }
@@ -367,7 +367,7 @@ public static class MenuUtility
         if (data.players[i].Character != opt.character || opt.locked)
           continue;
         var mInput = (MultiInputController)UnityEngine.Object.FindObjectOfType(typeof(MultiInputController));
-        mInput.SetSelection(i);
+        mInput.SetSelection(i, opt.GetComponent<MultiInputButton>());
       }
     }
     if (existingInstances.Any())
@@ -398,7 +398,7 @@ public static class MenuUtility
           if (data.players[j].Character != opt.character || opt.locked)
             continue;
           var mInput = (MultiInputController)UnityEngine.Object.FindObjectOfType(typeof(MultiInputController));
-          mInput.SetSelection(j);
+          mInput.SetSelection(j, bKeys);
         }
         ArrangeOption(row, i, opt.gameObject);
       }
@@ -412,20 +412,16 @@ public static class MenuUtility
   /// </summary>
   private static void AssignNavigationParams(List<List<MultiInputButton>> bKeysCollection, bool isCharacterNav)
   {
-    var optionCount = isCharacterNav ? CHARACTER_OPTION_COUNT : VEHICLE_OPTION_COUNT;
     for (int row = 0; row < OPTION_ROW_COUNT; row++)
     {
-      for (int i = 0; i < OPTION_ROW_LENGTH; i++)
+      // Cells missing from a short last row are skipped, here and as neighbours.
+      for (int i = 0; i < bKeysCollection[row].Count; i++)
       {
-        // Stops a row before indices whose neighbour cells may not exist; options left out this
-        // way keep their default navigation.
-        if ((row + 1) * OPTION_ROW_LENGTH + (i + 1) >= optionCount)
-          break;
         MultiInputButton top = bKeysCollection[row][i];
         for (int j = 0; j < OPTION_ROW_COUNT; j++)
         {
-          var checkTop = bKeysCollection[(row + 1 + j) % OPTION_ROW_COUNT][i];
-          if (checkTop.GetComponent<Option>().locked)
+          var checkTop = bKeysCollection[(row + 1 + j) % OPTION_ROW_COUNT].ElementAtOrDefault(i);
+          if (checkTop == null || checkTop.GetComponent<Option>().locked)
             continue;
           top.selectOnUp = checkTop;
           break;
@@ -437,25 +433,26 @@ public static class MenuUtility
           int index = (row - 1 - j) % OPTION_ROW_COUNT;
           if (index < 0)
             index += OPTION_ROW_COUNT;
-          var checkBottom = bKeysCollection[index][i];
-          if (checkBottom.GetComponent<Option>().locked)
+          var checkBottom = bKeysCollection[index].ElementAtOrDefault(i);
+          if (checkBottom == null || checkBottom.GetComponent<Option>().locked)
             continue;
           top.selectOnDown = checkBottom;
           break;
         }
-        for (int j = 0; j < OPTION_ROW_LENGTH; j++)
+        var rowLength = bKeysCollection[row].Count;
+        for (int j = 0; j < rowLength; j++)
         {
-          var checkRight = bKeysCollection[row][(i + 1 + j) % OPTION_ROW_LENGTH];
+          var checkRight = bKeysCollection[row][(i + 1 + j) % rowLength];
           if (checkRight.GetComponent<Option>().locked)
             continue;
           top.selectOnRight = checkRight;
           break;
         }
-        for (int j = 0; j < OPTION_ROW_LENGTH; j++)
+        for (int j = 0; j < rowLength; j++)
         {
-          int index = (i - 1 - j) % OPTION_ROW_LENGTH;
+          int index = (i - 1 - j) % rowLength;
           if (index < 0)
-            index += OPTION_ROW_LENGTH;
+            index += rowLength;
           var checkLeft = bKeysCollection[row][index];
           if (checkLeft.GetComponent<Option>().locked)
             continue;

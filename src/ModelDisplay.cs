@@ -35,6 +35,12 @@ public abstract class ModelDisplay : MonoBehaviour {
 	protected GameObject currentModel;
 	protected abstract Menus NextMenu { get; }
 	
+	/// <summary>The option this display's player has picked.</summary>
+	protected Option option;
+	
+	/// <summary>Stores the picked option's value with its costume moved by delta, and shows it.</summary>
+	protected abstract void StepCostume(int delta);
+	
 	protected void Init() {
 		SetSpriteColor(gameObject);
 		IndicatePlayer();
@@ -98,5 +104,52 @@ public abstract class ModelDisplay : MonoBehaviour {
 		state = MenuState.ModelSelect;
 		HideArrows();
 		UpdateIconArrangement();
+	}
+	
+	/// <summary>
+	/// An option handed on by the player: the first picks it, and its costume is chosen next; the
+	/// second completes. When every human player is complete, NextMenu opens.
+	/// </summary>
+	public void Choose(Option chosen) {
+		if(state == MenuState.ModelSelect && !chosen.locked) {
+			option = chosen;
+			state = MenuState.MaterialSelect;
+			ShowArrows();
+			StepCostume(0);
+			UpdateIconArrangement();
+		} else if(state == MenuState.MaterialSelect) {
+			state = MenuState.Complete;
+			HideArrows();
+			confirm.SetActive(true);
+			var displays = this.FindMany<ModelDisplay>().Where(m => m.GetType() == GetType());
+			if(displays.Count(m => m.state == MenuState.Complete) >= PersistentData.Sing.HumanPlayers.Count) {
+				PersistentData.Sing.Menu = NextMenu;
+			}
+		}
+	}
+	
+	/// <summary>Left and right step the costume while it is being chosen.</summary>
+	public void StepCostume(KeyCode key) {
+		if(state == MenuState.MaterialSelect && (key == KeyCode.LeftArrow || key == KeyCode.RightArrow)) {
+			StepCostume(key == KeyCode.RightArrow ? 1 : -1);
+		}
+	}
+	
+	/// <summary>Puts a model into the model container; the art is a blank placeholder named after it.</summary>
+	protected void ShowModel(string modelName) {
+		if(currentModel) {
+			Destroy(currentModel);
+		}
+		currentModel = new GameObject(modelName);
+		currentModel.transform.parent = modelContainer.transform;
+	}
+	
+	/// <summary>Marks the picked option, arranged among the players who picked the same one.</summary>
+	protected void IndicateOption(IEnumerable<ModelDisplay> displays) {
+		DisposePlayerIndicator();
+		if(state == MenuState.ModelSelect) return;
+		var sharing = displays.Where(d => d.state != MenuState.ModelSelect && d.option == option).ToList();
+		playerIndicatorInstance = indicatorIcon.InstantiateToParentLocal(option.transform);
+		playerIndicatorInstance.transform.localPosition = 11f * (sharing.IndexOf(this) - (sharing.Count - 1) / 2f) * Vector3.right;
 	}
 }

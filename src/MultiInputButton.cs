@@ -9,7 +9,7 @@ public sealed class MultiInputButton : MonoBehaviour {
 	void OnHover(bool rollover) {
 		// Taking the mouse counts as input from the last player who acted.
 		if(rollover && MultiInputController.selected[MultiInputController.lastPlayerInput] != this) {
-			this.Find<MultiInputController>().SetSelection(MultiInputController.lastPlayerInput);
+			this.Find<MultiInputController>().SetSelection(MultiInputController.lastPlayerInput, this);
 		}
 	}
 }

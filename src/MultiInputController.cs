@@ -44,7 +44,7 @@ public sealed class MultiInputController : MonoBehaviour {
 		enabled = false;
 	}
 	
-	public void SetSelection(int player) {
+	public void SetSelection(int player, MultiInputButton button) {
 		lastPlayerInput = player;
 		var selectedButton = selected[player];
 		if(selectedButton) {
@@ -53,6 +53,8 @@ public sealed class MultiInputController : MonoBehaviour {
 			if(selected.Count(s => s == selectedButton) < 2)
 				selectedButton.SendMessage("OnHover", false, SendMessageOptions.DontRequireReceiver);
 		}
+		selected[player] = button;
+		button.SendMessage("OnHover", true, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	void Update() {
@@ -100,7 +102,7 @@ public sealed class MultiInputController : MonoBehaviour {
 				}			
 				
 				if(!selectedButton.Equals(newSelection)) {
-					SetSelection(player);
+					SetSelection(player, newSelection);
 				}
 				
 	            // Handle button click

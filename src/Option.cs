@@ -9,6 +9,17 @@ public abstract class Option : MonoBehaviour {
 	
 	protected abstract void OnUnlock();
 	
+	/// <summary>The selection of the player who acted last, which a click or key on this option goes to.</summary>
+	protected abstract ModelDisplay Selection { get; }
+	
+	void OnClick() {
+		Selection.Choose(this);
+	}
+	
+	void OnKey(KeyCode key) {
+		Selection.StepCostume(key);
+	}
+	
 	protected void Display() {
 		var button = GetComponent<UIButtonColor>();
 		

@@ -50,7 +50,7 @@ public sealed class PlayerSelect : MenuPanel {
 					var character = characters.First(c => c.player == i);
 					character.HideArrows();
 					character.state = ModelDisplay.MenuState.ModelSelect;
-					this.Find<MultiInputController>().SetSelection(i);
+					this.Find<MultiInputController>().SetSelection(i, MultiInputController.selected[i]);
 					return;
 					
 				}
