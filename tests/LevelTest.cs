@@ -11,7 +11,7 @@ public abstract class LevelTest {
 	protected readonly string saveFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
 	protected LevelTest() {
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Prefs.VERSION_TYPE = MobileGameVersion.Release;
 		Directory.CreateDirectory(saveFolder);
 		Application.persistentDataPath = saveFolder;
