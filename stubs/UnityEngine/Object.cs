@@ -64,7 +64,7 @@ namespace UnityEngine {
       return map[original];
     }
 
-    static GameObject Clone(GameObject source, Transform parent, Dictionary<Object, Object> map) {
+    static void Clone(GameObject source, Transform parent, Dictionary<Object, Object> map) {
       var copy = new GameObject(source.name);
       map[source] = copy;
       map[source.transform] = copy.transform;
@@ -81,7 +81,6 @@ namespace UnityEngine {
       }
       foreach (var child in GameObject.all.Where(g => g.transform.parent == source.transform).ToList())
         Clone(child, copy.transform, map);
-      return copy;
     }
 
     static object Remap(object value, Dictionary<Object, Object> map) {
