@@ -250,10 +250,10 @@ public static class MenuUtility
       existing.gameObject.MoveFrom(pos, 0.5f, 0f);
       existing.state = ModelDisplay.MenuState.ModelSelect;
     }
-    // Reused selectors mean the set already exists; new ones are built only on a first visit.
-    if (existingInstances.Any())
-      return;
+    // Reused selectors keep their slots; a new one is built for each human player without one.
     for (var i = 0; i < playerCount; i++) {
+      if (existingInstances.Any(e => e.player == i))
+        continue;
       var pInstance = playerPrefab.InstantiateToParentLocal(parent.transform);
       pInstance.player = i;
       ArrangePlayer(playerCount, i, pInstance.gameObject, true);
@@ -266,6 +266,11 @@ public static class MenuUtility
     var playerCount = PersistentData.Sing.players.Count(p => p.type == PlayerType.Human);
     foreach (CharacterVehicleSelection existing in existingInstances)
     {
+      if (existing.player + 1 > playerCount)
+      {
+        UnityEngine.Object.Destroy(existing.gameObject);
+        continue;
+      }
       existing.GetComponents<iTween>().ForEach(UnityEngine.Object.DestroyImmediate);
       existing.transform.parent = parent.transform;
       var pos = existing.transform.localPosition;
@@ -273,10 +278,10 @@ public static class MenuUtility
       existing.gameObject.MoveFrom(pos, 0.5f, 0f);
       existing.state = ModelDisplay.MenuState.ModelSelect;
     }
-    if (existingInstances.Any())
-      return;
     for (int i = 0; i < playerCount; i++)
     {
+      if (existingInstances.Cast<CharacterVehicleSelection>().Any(e => e.player == i))
+        continue;
       var pInstance = vehiclePrefab.InstantiateToParentLocal(parent.transform);
       pInstance.player = i;
       ArrangePlayer(playerCount, i, pInstance.gameObject, false);

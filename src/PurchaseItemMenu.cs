@@ -55,7 +55,7 @@ public class PurchaseItemMenu : MenuPanel {
 		//Free gold if any is there, destroy
 		foreach(object fn in coins) {
 			if(null != fn) {
-				Destroy((UISprite)fn);
+				Destroy(((UISprite)fn).gameObject);
 			}
 		}
 		

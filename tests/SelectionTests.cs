@@ -175,4 +175,24 @@ public class SelectionTests : LevelTest {
 		Press("P1 Back");
 		Assert.Equal(Menus.ModeSelect, Data.Menu);
 	}
+
+	[Fact]
+	public void APanelShownAgainWhileSlidingOutGetsASelectorPerHumanPlayer() {
+		Click("Quick Play");
+		Levels.Click("Back");
+		Levels.Wait(0.1f);
+		Data.players[1].type = PlayerType.Human;
+		Click("Quick Play");
+		Assert.Equal(new[] { 0, 1 }, All<CharacterCostumeSelection>().Select(s => s.player));
+		foreach(var button in new[] { "P1 Select", "P1 Select", "P2 Select", "P2 Select" }) Press(button);
+		Levels.Click("Back");
+		Data.players[1].type = PlayerType.Computer;
+		foreach(var button in new[] { "P1 Select", "P1 Select" }) {
+			Engine.PressButton(button);
+			Levels.Wait(0.1f);
+		}
+		Levels.Wait(0.6f);
+		Assert.Equal(Menus.VehicleSelect, Data.Menu);
+		Assert.Equal(new[] { 0 }, All<CharacterVehicleSelection>().Select(s => s.player));
+	}
 }
