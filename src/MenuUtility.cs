@@ -198,7 +198,7 @@ public static class MenuUtility
     Character fifth;
     Character sixth;
     Character seventh;
-    Character eight;
+    Character eighth;
     Character ninth;
     Character tenth;
     if(Prefs.VERSION_TYPE == MobileGameVersion.Premium) {
@@ -209,7 +209,7 @@ public static class MenuUtility
       fifth = Character.MyMelody;
       sixth = Character.Kuromi;
       seventh = Character.Purin;
-      eight = Character.Hangyodon;
+      eighth = Character.Hangyodon;
       ninth = Character.TuxedoSam;
       tenth = Character.Chococat;
     } else {
@@ -220,11 +220,11 @@ public static class MenuUtility
       fifth = Character.Purin;
       sixth = Character.Hangyodon;
       seventh = Character.TuxedoSam;
-      eight = Character.Chococat;
+      eighth = Character.Chococat;
       ninth = Character.MyMelody;
       tenth = Character.Kuromi;
     }
-    return new Character[] { first, second, third, fourth, fifth, sixth, seventh, eight, ninth, tenth }[i];
+    return new Character[] { first, second, third, fourth, fifth, sixth, seventh, eighth, ninth, tenth }[i];
   }
 
   public static void InstantiatePlayers(CharacterCostumeSelection playerPrefab, GameObject parent)
@@ -325,17 +325,17 @@ public static class MenuUtility
     }
     if (existingInstances.Any())
       return;
-    List<List<MultiInputButton>> bKeysCollection = new List<List<MultiInputButton>>();
+    List<List<MultiInputButton>> buttonRows = new List<List<MultiInputButton>>();
     for(int row = 0; row < OPTION_ROW_COUNT; row++) {
-      bKeysCollection.Add(new List<MultiInputButton>());
+      buttonRows.Add(new List<MultiInputButton>());
       for (int i = 0; i < OPTION_ROW_LENGTH; i++)
       {
         int index = i + row * OPTION_ROW_LENGTH;
         // The last row may be partial; the remaining slots are skipped.
         if (index >= VEHICLE_OPTION_COUNT) break;
         VehicleOption opt = vehiclePrefab.InstantiateToParentLocal(parent.transform);
-        MultiInputButton bKeys = opt.GetComponent<MultiInputButton>();
-        bKeysCollection[row].Add(bKeys);
+        MultiInputButton button = opt.GetComponent<MultiInputButton>();
+        buttonRows[row].Add(button);
         // Indexes past the last real design, with one enum value left out, become locked Other
         // placeholders.
         if (index > Enum.GetValues(typeof(VehicleDesign)).Length - 2)
@@ -353,12 +353,12 @@ public static class MenuUtility
           if (data.players[j].playerVehicles[data.VehicleMode] != opt.vehicle || opt.locked)
             continue;
           var mInput = (MultiInputController)UnityEngine.Object.FindObjectOfType(typeof(MultiInputController));
-          mInput.SetSelection(j, bKeys);
+          mInput.SetSelection(j, button);
         }
         ArrangeOption(row, i, opt.gameObject);
       }
     }
-    AssignNavigationParams(bKeysCollection, false);
+    AssignNavigationParams(buttonRows, false);
   }
 
   public static void InstantiateCharacterOptions(CharacterOption characterPrefab, GameObject parent)
@@ -377,16 +377,16 @@ public static class MenuUtility
     }
     if (existingInstances.Any())
       return;
-    List<List<MultiInputButton>> bKeysCollection = new List<List<MultiInputButton>>();
+    List<List<MultiInputButton>> buttonRows = new List<List<MultiInputButton>>();
     for(int row = 0; row < OPTION_ROW_COUNT; row++) {
-      bKeysCollection.Add(new List<MultiInputButton>());
+      buttonRows.Add(new List<MultiInputButton>());
       for (int i = 0; i < OPTION_ROW_LENGTH; i++)
       {
         int index = i + row * OPTION_ROW_LENGTH;
         if (index >= CHARACTER_OPTION_COUNT) break;
         CharacterOption opt = characterPrefab.InstantiateToParentLocal(parent.transform);
-        MultiInputButton bKeys = opt.GetComponent<MultiInputButton>();
-        bKeysCollection[row].Add(bKeys);
+        MultiInputButton button = opt.GetComponent<MultiInputButton>();
+        buttonRows[row].Add(button);
         if (index > Enum.GetValues(typeof(Character)).Length - 2)
         {
           opt.locked = true;
@@ -403,32 +403,32 @@ public static class MenuUtility
           if (data.players[j].Character != opt.character || opt.locked)
             continue;
           var mInput = (MultiInputController)UnityEngine.Object.FindObjectOfType(typeof(MultiInputController));
-          mInput.SetSelection(j, bKeys);
+          mInput.SetSelection(j, button);
         }
         ArrangeOption(row, i, opt.gameObject);
       }
     }
-    AssignNavigationParams(bKeysCollection, true);
+    AssignNavigationParams(buttonRows, true);
   }
 
   /// <summary>
   /// Links each option to the nearest unlocked neighbour in each direction, wrapping around rows
   /// and columns.
   /// </summary>
-  private static void AssignNavigationParams(List<List<MultiInputButton>> bKeysCollection, bool isCharacterNav)
+  private static void AssignNavigationParams(List<List<MultiInputButton>> buttonRows, bool isCharacterNav)
   {
     for (int row = 0; row < OPTION_ROW_COUNT; row++)
     {
       // Cells missing from a short last row are skipped, here and as neighbours.
-      for (int i = 0; i < bKeysCollection[row].Count; i++)
+      for (int i = 0; i < buttonRows[row].Count; i++)
       {
-        MultiInputButton top = bKeysCollection[row][i];
+        MultiInputButton button = buttonRows[row][i];
         for (int j = 0; j < OPTION_ROW_COUNT; j++)
         {
-          var checkTop = bKeysCollection[(row + 1 + j) % OPTION_ROW_COUNT].ElementAtOrDefault(i);
+          var checkTop = buttonRows[(row + 1 + j) % OPTION_ROW_COUNT].ElementAtOrDefault(i);
           if (checkTop == null || checkTop.GetComponent<Option>().locked)
             continue;
-          top.selectOnUp = checkTop;
+          button.selectOnUp = checkTop;
           break;
         }
         for (int j = 0; j < OPTION_ROW_COUNT; j++)
@@ -438,19 +438,19 @@ public static class MenuUtility
           int index = (row - 1 - j) % OPTION_ROW_COUNT;
           if (index < 0)
             index += OPTION_ROW_COUNT;
-          var checkBottom = bKeysCollection[index].ElementAtOrDefault(i);
+          var checkBottom = buttonRows[index].ElementAtOrDefault(i);
           if (checkBottom == null || checkBottom.GetComponent<Option>().locked)
             continue;
-          top.selectOnDown = checkBottom;
+          button.selectOnDown = checkBottom;
           break;
         }
-        var rowLength = bKeysCollection[row].Count;
+        var rowLength = buttonRows[row].Count;
         for (int j = 0; j < rowLength; j++)
         {
-          var checkRight = bKeysCollection[row][(i + 1 + j) % rowLength];
+          var checkRight = buttonRows[row][(i + 1 + j) % rowLength];
           if (checkRight.GetComponent<Option>().locked)
             continue;
-          top.selectOnRight = checkRight;
+          button.selectOnRight = checkRight;
           break;
         }
         for (int j = 0; j < rowLength; j++)
@@ -458,10 +458,10 @@ public static class MenuUtility
           int index = (i - 1 - j) % rowLength;
           if (index < 0)
             index += rowLength;
-          var checkLeft = bKeysCollection[row][index];
+          var checkLeft = buttonRows[row][index];
           if (checkLeft.GetComponent<Option>().locked)
             continue;
-          top.selectOnLeft = checkLeft;
+          button.selectOnLeft = checkLeft;
           break;
         }
       }
