@@ -50,13 +50,13 @@ public sealed class MissionSelect : MenuPanel {
 	void Start() {
 		this.Invoke(() => Select(lastSelectedMission), 0.1f);
 		
-		int noPerRow = 5;
+		int missionsPerColumn = 5;
 		var missionHeight = missionOptionPrefab.background.transform.localScale.y + interval;
 		var missionWidth = missionOptionPrefab.background.transform.localScale.x;
 		
-		// Centres the column vertically: with 5 per row, offset is 2.5 heights minus half a
+		// Centres the column vertically: with 5 per column, offset is 2.5 heights minus half a
 		// height, which is 2 heights above the anchor.
-		var centre = (noPerRow / 2f) * missionHeight;
+		var centre = (missionsPerColumn / 2f) * missionHeight;
 		var half = missionHeight / 2f;
 		var offset =  centre - half;
 		
@@ -68,9 +68,9 @@ public sealed class MissionSelect : MenuPanel {
 			missionInstance.locked = StarUtility.DetermineAdventureLock(i);
 
 			missions.Add(missionInstance);
-			missionInstance.transform.SetY(-(i % noPerRow) * missionHeight + offset);
-			missionInstance.transform.SetX(missionWidth * 0.5f - 2f * missionWidth * 0.5f / 2f + (i / noPerRow) * (missionWidth + interval) - 60f);
-			missionInstance.label.text = missionInstance.locked ? "(KC) " + 140u : LocalisationUtility.GetAdventureName(i+1);
+			missionInstance.transform.SetY(-(i % missionsPerColumn) * missionHeight + offset);
+			missionInstance.transform.SetX(missionWidth * 0.5f - 2f * missionWidth * 0.5f / 2f + (i / missionsPerColumn) * (missionWidth + interval) - 60f);
+			missionInstance.label.text = missionInstance.locked ? "(KC) " + Purchases.MISSION_PRICE : LocalisationUtility.GetAdventureName(i+1);
 			missionInstance.missionSelect = this;
 			missionInstance.mission = i;
 			
@@ -81,32 +81,30 @@ public sealed class MissionSelect : MenuPanel {
 		
 		for(int i = 0; i < missions.Count; i ++) {
 			var m = missions[i];
-			// Left and right neighbours wrap within the same group of five, so index 0 links to 4
-			// and index 4 links to 0.
-			var leftOffset = i-1;
+			// The neighbours above and below wrap within the same column of five, so index 0 links
+			// to 4 and index 4 links to 0.
+			var aboveIndex = i-1;
 			
-			if(leftOffset < 0) {
-				leftOffset += noPerRow;
+			if(aboveIndex < 0) {
+				aboveIndex += missionsPerColumn;
 			}
 			
-			// Up and down neighbours jump by five and wrap across all ten, so index 2 links to 7
-			// in both directions.
-			var upOffset = i - noPerRow;
-			if(upOffset < 0) {
-				upOffset += 10;
+			// The neighbours left and right jump by five and wrap across all ten, so index 2 links
+			// to 7 in both directions.
+			var leftIndex = i - missionsPerColumn;
+			if(leftIndex < 0) {
+				leftIndex += 10;
 			}
 			
-			var leftMission = missions[leftOffset % noPerRow + (i / noPerRow) * noPerRow];
-			var rightMission = missions[(i+1) % noPerRow + (i / noPerRow) * noPerRow];
-			var upMission = missions[upOffset % 10];
-			var downMission = missions[(i+noPerRow) % 10];
-			// The on-screen layout is a column, so Up and Down take the in-column neighbours and
-			// Left and Right take the other column. Locked targets give null, which blocks moving
-			// onto them.
-			m.buttonKeys.selectOnUp = leftMission.locked ? null : leftMission.buttonKeys;
-			m.buttonKeys.selectOnDown = rightMission.locked ? null : rightMission.buttonKeys;
-			m.buttonKeys.selectOnLeft = upMission.locked ? null : upMission.buttonKeys;
-			m.buttonKeys.selectOnRight = downMission.locked ? null : downMission.buttonKeys;
+			var missionAbove = missions[aboveIndex % missionsPerColumn + (i / missionsPerColumn) * missionsPerColumn];
+			var missionBelow = missions[(i+1) % missionsPerColumn + (i / missionsPerColumn) * missionsPerColumn];
+			var missionLeft = missions[leftIndex % 10];
+			var missionRight = missions[(i+missionsPerColumn) % 10];
+			// Locked targets give null, which blocks moving onto them.
+			m.buttonKeys.selectOnUp = missionAbove.locked ? null : missionAbove.buttonKeys;
+			m.buttonKeys.selectOnDown = missionBelow.locked ? null : missionBelow.buttonKeys;
+			m.buttonKeys.selectOnLeft = missionLeft.locked ? null : missionLeft.buttonKeys;
+			m.buttonKeys.selectOnRight = missionRight.locked ? null : missionRight.buttonKeys;
 		}
 		
 		// Clicking the remembered mission fills the selected track and player data at once. If it
