@@ -207,11 +207,11 @@ public sealed class MenuController : MonoBehaviour {
     // -1 slides the back controls 500 units left, off-screen; it is used for the root menu or when
     // hidden.
     var showBackButton = MenuHistory.Count <= 1 || backHidden ? -1 : 0;
-    backNav.gameObject.MoveTo(backNav.transform.localPosition.ScaleBy(0f) 
+    backNav.MoveTo(backNav.transform.localPosition.ScaleBy(0f) 
                               + 500 * showBackButton * Vector3.right, 0.5f, 0f);
-    backBar.gameObject.MoveTo(backBar.transform.localPosition.ScaleBy(0f)
+    backBar.MoveTo(backBar.transform.localPosition.ScaleBy(0f)
                               + 500 * showBackButton * Vector3.right, 0.5f, 0f);
-    backTab.gameObject.MoveTo(backBar.transform.localPosition.ScaleBy(0f)
+    backTab.MoveTo(backBar.transform.localPosition.ScaleBy(0f)
                               + 500 * showBackButton * Vector3.right, 0.5f, 0f);
   }
 

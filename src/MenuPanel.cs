@@ -19,7 +19,7 @@ public abstract class MenuPanel : MonoBehaviour {
     // when it is shown again.
     iTween.Stop(gameObject);
     gameObject.GetComponents<iTween>().ForEach(DestroyImmediate);
-    iTweenExtensions.MoveTo(gameObject, transform.localPosition.ScaleBy(0f), 0.5f, 0f);
+    gameObject.MoveTo(transform.localPosition.ScaleBy(0f), 0.5f, 0f);
     StopCoroutine("DestroyAfterWait");
     gameObject.GetComponentsInChildren<UIButtonSound>().ForEach(s => s.volume = PersistentData.Sing.players[0].uiVolume);
     controller.SetTitle(LocalisationUtility.GetMenuPanelName(PersistentData.Sing.Menu));

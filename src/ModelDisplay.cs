@@ -60,11 +60,8 @@ public abstract class ModelDisplay : MonoBehaviour {
 	}
 	
 	void IndicatePlayer() {
-		var pd = PersistentData.Sing;		
-		var p = (uint) player;
-		
 		//Indicate the player that is controlling the avatar being mouse overed
-		indicatorIcon.transform.localPosition = (5.5f +  11f * p - 22f) * Vector3.right + Vector3.up * 0.5f;
+		indicatorIcon.transform.localPosition = (5.5f +  11f * player - 22f) * Vector3.right + Vector3.up * 0.5f;
 	}
 	
 	public void HideArrows() {

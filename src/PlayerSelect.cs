@@ -13,8 +13,8 @@ public sealed class PlayerSelect : MenuPanel {
 		get { return Menus.PlayerSelect; }
 	}
 	
-	public override void Show(int i) {
-		base.Show(i);
+	public override void Show(int delta) {
+		base.Show(delta);
 		UICamera.selectedObject = null;
 		
 		MenuUtility.InstantiatePlayers(playerPrefab, playersContainer);
