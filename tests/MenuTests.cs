@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 1, 2, 3, 7 and 11: the menu level, going forward and back, mode select, the race start, the wallpaper.</summary>
+/// <summary>The menu level, going forward and back, mode select, the race start, the wallpaper.</summary>
 public class MenuTests : LevelTest {
 	[Fact]
 	public void MenuLevelOpensOnTheMainMenuAndSaves() {

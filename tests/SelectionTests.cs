@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 4, 5 and 6: player select, vehicle select and mission select, with the grid and lock rules.</summary>
+/// <summary>Player select, vehicle select and mission select, with the grid and lock rules.</summary>
 public class SelectionTests : LevelTest {
 	static List<T> All<T>() where T : Object {
 		return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToList();

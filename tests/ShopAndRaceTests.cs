@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 8, 9, 10, 12 and 13: the coin shop, a coin pack, saving, pause and the mission results.</summary>
+/// <summary>The coin shop, a coin pack, saving, pause and the mission results.</summary>
 public class ShopAndRaceTests : LevelTest {
 	static int Count<T>() where T : Object {
 		return Object.FindObjectsOfType(typeof(T)).Length;
