@@ -106,7 +106,7 @@ public class PurchaseItemMenu : MenuPanel {
 			// A pack is shown only when the previous pack plus the current credit does not exceed
 			// the total price of the remaining items. For example, the 400 pack is hidden once 150
 			// plus credit is more than that total.
-			if((i > 0 ? coinQuantities[i - 1] : 0) + data.purchases.Credit > data.purchases.TotalPurchasableCost) {  //how many unlocked items, and is its cost less than the total cost
+			if((uint)((i > 0 ? coinQuantities[i - 1] : 0)+data.purchases.Credit) > data.purchases.TotalPurchasableCost) {  //how many unlocked items, and is its cost less than the total cost
 				// If not even the first pack passes, the menu goes back instead of showing an
 				// empty list.
 				if(i == 0) {
